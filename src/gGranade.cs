@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Explodes when its life timer runs out, or on first contact when expOnTouch is set.
+/// </summary>
+public class gGranade : MonoBehaviour {
+	public bool			expOnTouch;
+	public float		life;
+	public GameObject	expl;
+	public GameObject	fx;
+
+	void Update () {
+		life -= Time.deltaTime;
+		if (life < 0) {
+			Explode();
+		}
+	}
+
+	void Explode() {
+		Instantiate(expl,transform.position,transform.rotation);
+		if (fx != null) {
+			// Spawns 5 to 9 effect copies; the upper bound of int Random.Range is exclusive.
+			int _fxNums = Random.Range(5,10);
+			for (int i=0;i<_fxNums;i++) {
+				Instantiate(fx,transform.position,Quaternion.Euler(0f,0f,0f));
+			}
+		}
+		Destroy(gameObject);
+	}
+
+	void OnCollisionEnter () {
+		if (expOnTouch) {
+			Explode();
+		}
+	}
+}
