@@ -327,7 +327,7 @@ public class gCharacter : MonoBehaviour {
 		if (_freezy <= 0 && life > 0 && !anim.IsPlaying("Jump")) {
 			if (_j1y > 0) {
 				if (_j1y < 0.5f) {
-					if (!anim.IsPlaying("walk")) {
+					if (!anim.IsPlaying("Walking")) {
 						anim.CrossFade("Walking");
 					}
 				} else {

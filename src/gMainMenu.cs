@@ -31,9 +31,11 @@ public class gMainMenu : MonoBehaviour {
 
 	public void Exit() {
 		ShowSimpleAds();
+		Application.Quit();
 	}
 
 	public void ShowSimpleAds() {
+		Heyzap.HZInterstitialAd.Show();
 	}
 
 
