@@ -55,7 +55,6 @@ namespace UnityEngine {
 	}
 
 	public enum ForceMode {
-		Force,
 		Impulse
 	}
 
@@ -66,7 +65,7 @@ namespace UnityEngine {
 		public bool isKinematic;
 
 		public void AddForce(Vector3 force, ForceMode mode) {
-			velocity += force / mass * (mode == ForceMode.Impulse ? 1f : Time.deltaTime);
+			velocity += force / mass;
 		}
 
 		// In degrees per second about the body's own axes.
