@@ -93,7 +93,7 @@ namespace UnityEngine {
 		public Vector3 relativeVelocity;
 		public Collider collider;
 		public Rigidbody rigidbody;
-		public ContactPoint[] contacts = new ContactPoint[0];
+		public ContactPoint[] contacts;
 	}
 
 	public struct Ray {
@@ -136,15 +136,13 @@ namespace UnityEngine {
 	}
 
 	public class Camera : Behaviour {
-		public float fieldOfView = 60f;
-
 		public static Camera main {
 			get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera"); }
 		}
 
-		// A pinhole: the screen's centre looks along forward.
+		// A pinhole with a field of view of 60 degrees: the screen's centre looks along forward.
 		public Ray ScreenPointToRay(Vector3 position) {
-			float k = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) / (Screen.height * 0.5f);
+			float k = Mathf.Tan(30f * Mathf.Deg2Rad) / (Screen.height * 0.5f);
 			return new Ray(transform.position, transform.rotation * new Vector3((position.x - Screen.width * 0.5f) * k, (position.y - Screen.height * 0.5f) * k, 1f));
 		}
 	}

@@ -1,5 +1,5 @@
-// Stand-in for Unity's player: the scene list, the frame loop, coroutines and Invoke timers, Time, Application,
-// Debug, PlayerPrefs, Screen and Input; not a rebuild. The host registers the scenes and runs the frames.
+// Stand-in for Unity's player: the scene list, the frame loop (Awake, Start, FixedUpdate, physics, Update, then
+// coroutines and Invoke timers), Time, Application, Debug, PlayerPrefs, Screen and Input; not a rebuild. The host registers the scenes and runs the frames.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -79,13 +79,11 @@ namespace UnityEngine {
 					}
 				}
 			}
-			Each("LateUpdate", live);
 			foreach (GameObject g in GameObject.all.Where(g => g.dead)) {
 				g.transform.parent = null;
 			}
 			GameObject.all.RemoveAll(g => g.dead);
 			if (Application.async != null && (Application.async.progress += Time.deltaTime) >= 1f) {
-				Application.async.progress = 1f;
 				Application.async.isDone = true;
 				Application.LoadLevel(Application.async.level);
 			}

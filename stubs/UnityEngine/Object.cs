@@ -23,15 +23,7 @@ namespace UnityEngine {
 				for (Type t = c.GetType(); t != typeof(Object); t = t.BaseType) {
 					foreach (var f in t.GetFields(Engine.flags | System.Reflection.BindingFlags.DeclaredOnly)) {
 						object v = f.GetValue(c);
-						if (v is Object[] a) {
-							var b = (Object[])a.Clone();
-							for (int i = 0; i < b.Length; i++) {
-								if (b[i] != null && map.ContainsKey(b[i])) {
-									b[i] = (Object)map[b[i]];
-								}
-							}
-							f.SetValue(c, b);
-						} else if (v != null && map.ContainsKey(v)) {
+						if (v != null && map.ContainsKey(v)) {
 							f.SetValue(c, map[v]);
 						}
 					}
