@@ -168,9 +168,9 @@ public class gBotCharacter : MonoBehaviour {
 		if(coll.relativeVelocity.magnitude > 5f) 
 		{
 			// Damage equals the impact speed truncated, so 12.7 deals 12. Above 15, the bot dies
-			// regardless of life.
+			// regardless of life, unless that damage has killed it already.
 			Damage((int)coll.relativeVelocity.magnitude);
-			if(coll.relativeVelocity.magnitude > 15f) 
+			if(coll.relativeVelocity.magnitude > 15f && this.isLife) 
 			{
 				if(coll.collider.tag == "Car") 
 				{

@@ -43,7 +43,7 @@ public class gBotPathFinder : MonoBehaviour {
 	{
 		int ln = this.points.Length;
 		float d = 0f;
-		int i = 1;
+		int i = 0;
 		while(i < ln) 
 		{
 			// Yielding every fifth index spreads the distance checks across frames.

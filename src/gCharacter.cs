@@ -47,6 +47,8 @@ public class gCharacter : MonoBehaviour {
 	public SkinnedMeshRenderer  playerMesh;
 
 	float                       _pa;
+	bool                        _submit;
+	bool                        _tap;
 
 	Vector3                     _farFields = new Vector3(1000,1000,1000);
 	int							_money = 10000;
@@ -177,6 +179,9 @@ public class gCharacter : MonoBehaviour {
 	void Update () {
 		if (isActive) {
 			if (isPlayer) {
+				// Presses hold for one frame, so they wait here for the next fixed step.
+				_submit |= CrossPlatformInputManager.GetButtonDown("Submit");
+				_tap |= Input.GetMouseButtonDown(0);
 			}
 			// Runs once per death because isActive goes false; saves money but zeroes weapon slots
 			// 1 to 7 so ammo is lost on death.
@@ -281,7 +286,8 @@ public class gCharacter : MonoBehaviour {
 				}
 			}
 		}
-		if (CrossPlatformInputManager.GetButtonDown("Submit")) {
+		if (_submit) {
+			_submit = false;
 			if (!inCar) {
 				SelectCar();
 			} else {
@@ -347,7 +353,7 @@ public class gCharacter : MonoBehaviour {
 		}
 
 		if (!inCar) {
-			if (Input.GetMouseButtonDown(0)) {
+			if (_tap) {
 				RaycastHit hit;
 				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 				// Tap-to-target reaches 15 units beyond the weapon range and only locks onto Bot
@@ -362,6 +368,7 @@ public class gCharacter : MonoBehaviour {
 				}
 			}
 		}
+		_tap = false;
 	}
 
 	void AddMoney(int dMoney) {

@@ -26,6 +26,9 @@ public class gGranade : MonoBehaviour {
 			}
 		}
 		Destroy(gameObject);
+		// Destroy waits for the frame's end; until then neither a touch nor the timer explodes it again.
+		expOnTouch = false;
+		enabled = false;
 	}
 
 	void OnCollisionEnter () {

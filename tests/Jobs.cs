@@ -110,6 +110,7 @@ public class Jobs : Play {
 		Load("game");
 		gCharacter p = Player;
 		gBotCharacter bot = Bot(new Vector3(5f, 0f, 10f));
+		Camera.main.GetComponent<gCamera>().enabled = false;
 		Camera.main.transform.position = new Vector3(0f, 1f, 0f);
 		Camera.main.transform.LookAt(bot.transform.position);
 		Input.Tap(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
@@ -131,7 +132,10 @@ public class Jobs : Play {
 		gCharacter p = Player;
 		Transform car = GameObject.Find("car").transform;
 		p.carSelector.SendMessage("OnTriggerEnter", CarCollider("car"));
-		Press("Submit");
+		// Two fixed steps a frame see one press once.
+		Time.captureFramerate = 25;
+		Press("Submit", 2);
+		Time.captureFramerate = 0;
 		Assert.True(p.inCar && p.rigidBody.isKinematic && !p.playerMesh.enabled);
 		Assert.Null(car.GetComponentInChildren<UnityStandardAssets.Vehicles.Car.gCollFinder>());
 		Axis("Vertical", 1f);
@@ -140,7 +144,7 @@ public class Jobs : Play {
 		Assert.True(car.position.z > 3f);
 		Assert.True(Vector3.Distance(car.position, p.transform.position) < 0.5f);
 		Frames(1);
-		Press("Submit");
+		Press("Submit", 2);
 		Assert.False(p.inCar || p.rigidBody.isKinematic || !p.playerMesh.enabled);
 		Assert.True(Vector3.Distance(car.FindChild("playerExit").position, p.transform.position) < 0.01f);
 		Vector3 parked = car.position;
@@ -155,7 +159,7 @@ public class Jobs : Play {
 		gCharacter p = Player;
 		gHeliController h = Find<gHeliController>("heli");
 		p.carSelector.SendMessage("OnTriggerEnter", CarCollider("heli"));
-		Press("Submit");
+		Press("Submit", 2);
 		Assert.Equal(5, MyGlob.Instance.policeStars);
 		Frames(200);
 		Assert.True(Vector3.Distance(Camera.main.transform.position, h.transform.position) > 15f);

@@ -23,6 +23,7 @@ public abstract class Play : IDisposable {
 		}
 		Axis("Horizontal", 0f);
 		Axis("Vertical", 0f);
+		Time.captureFramerate = 0;
 	}
 
 	protected string Log {

@@ -59,13 +59,16 @@ public class Rules : Play {
 		Hit(hit, 20f);
 		gBotCharacter shot = Bot(new Vector3(0f, 0f, -10f));
 		shot.Damage(100);
-		Assert.False(hit.isLife || shot.isLife || hit.collider.enabled);
-		Assert.Equal(2, MyGlob.Instance.death);
+		gBotCharacter weak = Bot(new Vector3(10f, 0f, 0f));
+		weak.life = 10;
+		Hit(weak, 20f);
+		Assert.False(hit.isLife || shot.isLife || weak.isLife || hit.collider.enabled);
+		Assert.Equal(3, MyGlob.Instance.death);
 		gMoney[] drops = Object.FindObjectsOfType<gMoney>().Where(m => m.hasLife).ToArray();
-		Assert.Equal(2, drops.Length);
+		Assert.Equal(3, drops.Length);
 		Assert.All(drops, m => Assert.InRange(m.money, 10, 99));
 		Frames(110);
-		Assert.True(hit == null && shot == null);
+		Assert.True(hit == null && shot == null && weak == null);
 		Frames(400);
 		Assert.DoesNotContain(Object.FindObjectsOfType<gMoney>(), m => m.hasLife);
 	}

@@ -1,4 +1,4 @@
-// Stand-in for Unity's player: the scene list, the frame loop (Awake, Start, FixedUpdate, physics, Update, then
+// Stand-in for Unity's player: the scene list, the frame loop (Awake, Start, the fixed steps' FixedUpdate and physics, Update, then
 // coroutines and Invoke timers), Time, Application, Debug, PlayerPrefs, Screen and Input; not a rebuild. The host registers the scenes and runs the frames.
 using System;
 using System.Collections;
@@ -12,6 +12,7 @@ namespace UnityEngine {
 	static class Engine {
 		internal const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		internal static List<Job> jobs = new List<Job>();
+		static double clock, fixedClock;
 
 		// A coroutine (routine) or an Invoke timer (method), due at time at, not before frame.
 		internal class Job {
@@ -50,8 +51,10 @@ namespace UnityEngine {
 
 		internal static void Frame() {
 			Time.frameCount++;
-			Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
+			Time.deltaTime = (Time.captureFramerate > 0 ? 1f / Time.captureFramerate : Time.fixedDeltaTime) * Time.timeScale;
 			Time.time += Time.deltaTime;
+			clock += Time.deltaTime;
+			float frame = Time.deltaTime;
 			List<MonoBehaviour> live = Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled).ToList();
 			foreach (MonoBehaviour b in live.Where(b => !b.awoken)) {
 				b.awoken = true;
@@ -61,11 +64,15 @@ namespace UnityEngine {
 				b.started = true;
 				Call(b, "Start");
 			}
-			Each("FixedUpdate", live);
-			foreach (Rigidbody r in Object.FindObjectsOfType<Rigidbody>().Where(r => !r.isKinematic)) {
-				r.transform.position += r.velocity * Time.deltaTime;
-				r.transform.Rotate(r.angularVelocity.x * Time.deltaTime, r.angularVelocity.y * Time.deltaTime, r.angularVelocity.z * Time.deltaTime);
+			// Fixed steps catch up with the frame's time: none, one or several in a frame.
+			for (Time.deltaTime = Time.fixedDeltaTime; fixedClock + Time.fixedDeltaTime <= clock; fixedClock += Time.fixedDeltaTime) {
+				Each("FixedUpdate", live);
+				foreach (Rigidbody r in Object.FindObjectsOfType<Rigidbody>().Where(r => !r.isKinematic)) {
+					r.transform.position += r.velocity * Time.deltaTime;
+					r.transform.Rotate(r.angularVelocity.x * Time.deltaTime, r.angularVelocity.y * Time.deltaTime, r.angularVelocity.z * Time.deltaTime);
+				}
 			}
+			Time.deltaTime = frame;
 			Each("Update", live);
 			foreach (Job j in jobs.ToList()) {
 				if (!j.owner.gameObject.activeInHierarchy) {
@@ -161,6 +168,8 @@ namespace UnityEngine {
 		public static float time;
 		public static float timeScale = 1f;
 		public static int frameCount;
+		// Frames a second when set; else a frame is one fixed step.
+		public static int captureFramerate;
 	}
 
 	public static class Debug {

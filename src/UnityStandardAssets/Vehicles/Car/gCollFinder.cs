@@ -7,6 +7,7 @@ namespace UnityStandardAssets.Vehicles.Car {
 	public class gCollFinder : MonoBehaviour {
 		Rigidbody rb;
 		bool isStop;
+		int inside;
 		public CarAIControl carAI;
 
 		void Start () {
@@ -21,11 +22,12 @@ namespace UnityStandardAssets.Vehicles.Car {
 		}
 
 		void OnTriggerEnter(Collider coll) {
+			inside++;
 			isStop = true;
 		}
 
 		void OnTriggerExit(Collider coll) {
-			isStop = false;
+			isStop = --inside > 0;
 		}
 
 		public void SelectByPlayer() {
