@@ -135,16 +135,13 @@ public class gCharacter : MonoBehaviour {
 
 	/// <summary>
 	/// Steps _money by one until it equals added, redrawing every tenth value and yielding each
-	/// time, so the count visibly rolls; added is the target total, not a delta, and nm is never
-	/// read.
+	/// time, so the count visibly rolls; added is the target total, not a delta.
 	/// </summary>
 	IEnumerator CSetMoney(int added) {
 		int modif = 1;
 		if (added < _money) {
 			modif = -1;
 		}
-		int nm = _money + added;
-
 		while (_money != added) {
 			_money += modif;
 			if (_money % 10 == 0) {

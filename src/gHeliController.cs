@@ -66,10 +66,7 @@ public class gHeliController : MonoBehaviour {
 
 			bool _jump = CrossPlatformInputManager.GetButton("Jump");
 
-			Vector3 _vel =rigidBody.velocity;
-			Vector3 _add = Vector3.zero;
-
-			_add = _vel;
+			Vector3 _add = rigidBody.velocity;
 
 			if (_jump == true) {
 				// Lift is proportional to rspeed/600, so a cold rotor cannot climb.

@@ -15,7 +15,7 @@ public class gLoader : MonoBehaviour {
 	public Image progress;
 
 	void Start () {
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		// Integer Random.Range excludes 2, so id is 0 or 1; back, img and imgR need two entries
 		// each.
 		id = Random.Range(0,2);
