@@ -59,7 +59,7 @@ public class gBotPathFinder : MonoBehaviour {
 				if(d > 50f && d < 100f) 
 				{
 					Vector3 pos = this.points[i].position;
-					Instantiate(this.bots[UnityEngine.Random.Range(0, this.bots.Length)], pos, Quaternion.Euler(0f, 0f, 0f));
+					Instantiate(this.bots[UnityEngine.Random.Range(0, this.bots.Length)], pos, Quaternion.identity);
 				}
 			}
 			i++;

@@ -183,7 +183,7 @@ public class gCharacter : MonoBehaviour {
 			// Runs once per death because isActive goes false; saves money but zeroes weapon slots
 			// 1 to 7 so ammo is lost on death.
 			if (life <= 0) {
-				rigidBody.velocity = new Vector3(0,0,0);
+				rigidBody.velocity = Vector3.zero;
 				anim.Play("Daying_on_back");
 				life = 0;
 				isActive = false;

@@ -22,7 +22,7 @@ public class gGranade : MonoBehaviour {
 			// Spawns 5 to 9 effect copies; the upper bound of int Random.Range is exclusive.
 			int _fxNums = Random.Range(5,10);
 			for (int i=0;i<_fxNums;i++) {
-				Instantiate(fx,transform.position,Quaternion.Euler(0f,0f,0f));
+				Instantiate(fx,transform.position,Quaternion.identity);
 			}
 		}
 		Destroy(gameObject);
