@@ -7,11 +7,6 @@ public class gAddVel : MonoBehaviour {
 
 	public Rigidbody rb;
 
-	public gAddVel()
-	{
-
-	}
-	
 	private void Start()
 	{
 		rb.velocity = new Vector3(Random.Range(-10.0f, 10.0f), 0f, Random.Range(-10.0f, 10.0f));

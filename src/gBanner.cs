@@ -4,10 +4,6 @@ public class gBanner : MonoBehaviour {
 
 	public Canvas bannerCanvas;
 
-	public gBanner()
-	{
-	}
-
 	private void Start()
 	{
 		// The banner appears once, 7 seconds after Start.
