@@ -15,7 +15,7 @@ public class gAmmoBuy : MonoBehaviour
 	
 	private float _time = 0f;
 	
-	private bool isR;
+	private bool isNear;
 	
 	private void Update()
 	{
@@ -24,21 +24,21 @@ public class gAmmoBuy : MonoBehaviour
 			this._time -= Time.deltaTime;
 		}
 		
-		// Player distance is checked only every 300 frames, and isR keeps its last value in
+		// Player distance is checked only every 300 frames, and isNear keeps its last value in
 		// between.
 		if(Time.frameCount % 300 == 0) 
 		{
 			if(Vector3.Distance(base.transform.position, this.playerChar.transform.position) < 50.0f) 
 			{
-				this.isR = true;
+				this.isNear = true;
 			}
 			else 
 			{
-				this.isR = false;
+				this.isNear = false;
 			}
 		}
 		
-		if(this.isR) 
+		if(this.isNear) 
 		{
 			base.transform.Rotate(0f, Time.deltaTime * 100.0f, 0f);
 		}

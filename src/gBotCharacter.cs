@@ -147,7 +147,7 @@ public class gBotCharacter : MonoBehaviour {
 
 	private void CharControl()
 	{
-		Vector3 vector = this.rigidBody.velocity;
+		Vector3 velocity = this.rigidBody.velocity;
 		if(this._jjump > 0f) 
 		{
 			this.rigidBody.velocity = new Vector3(0f, this.speedJump, 0f) + base.transform.forward * this._j1y * this.speedMove;
@@ -157,7 +157,7 @@ public class gBotCharacter : MonoBehaviour {
 		{
 			// Vertical speed is kept so gravity still acts. Horizontal speed is replaced by
 			// forward motion.
-			this.rigidBody.velocity = new Vector3(0f, vector.y, 0f) + base.transform.forward * this._j1y * this.speedMove;
+			this.rigidBody.velocity = new Vector3(0f, velocity.y, 0f) + base.transform.forward * this._j1y * this.speedMove;
 		}
 		Quaternion rotation = base.transform.rotation;
 		base.transform.rotation = Quaternion.Euler(0f, rotation.eulerAngles.y + this._j1x * Time.deltaTime * this.speedRot, 0f);
@@ -186,10 +186,10 @@ public class gBotCharacter : MonoBehaviour {
 		GetComponent<CapsuleCollider>().enabled = false;
 		this.rigidBody.isKinematic = true;
 		this.isLife = false;
-		GameObject gameObject = (GameObject)Instantiate(this.money, base.transform.position, base.transform.rotation);
+		GameObject drop = (GameObject)Instantiate(this.money, base.transform.position, base.transform.rotation);
 		// An int range is exclusive at the top, so the drop is 10 to 99.
-		gameObject.GetComponent<gMoney>().money = UnityEngine.Random.Range(10, 100);
-		gameObject.GetComponent<gMoney>().hasLife = true;
+		drop.GetComponent<gMoney>().money = UnityEngine.Random.Range(10, 100);
+		drop.GetComponent<gMoney>().hasLife = true;
 		StartCoroutine("CDeath");
 	}
 

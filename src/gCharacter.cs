@@ -412,9 +412,9 @@ public class gCharacter : MonoBehaviour {
 		if (carTransform != null) {
 			playerMesh.enabled = true;
 			// Requires a child named playerExit on the car; its pose becomes the exit spot.
-			Transform _go = carTransform.FindChild("playerExit");
-			transform.position = _go.position;
-			transform.rotation = _go.rotation;
+			Transform _exit = carTransform.FindChild("playerExit");
+			transform.position = _exit.position;
+			transform.rotation = _exit.rotation;
 			inCar = false; 
 			carTransform.SendMessage("UnSelectByPlayer");
 			carTransform = null;
@@ -479,17 +479,17 @@ public class gCharacter : MonoBehaviour {
 	}
 
 	void OnCollisionEnter(Collision coll) {
-		float _i = coll.relativeVelocity.magnitude;
+		float _speed = coll.relativeVelocity.magnitude;
 
 		if (coll.collider.tag == ("Car")) {
-			if (_i > 10) {
+			if (_speed > 10) {
 				// Car hits above speed 10 deal (speed-10)/2 damage capped at 10; e.g. speed 18
 				// gives 4.
-				int _m = (int)((_i-10)/2f);
-				if (_m > 10) {
-					_m = 10;
+				int _damage = (int)((_speed-10)/2f);
+				if (_damage > 10) {
+					_damage = 10;
 				}
-				Damage(_m);
+				Damage(_damage);
 			}
 		} else {
 
